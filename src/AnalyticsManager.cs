@@ -20,6 +20,7 @@ public class AnalyticsManager : Singleton<AnalyticsManager>
     void Start ()
     {
         firstRunTracked = Singleton<PlayerPrefsManager>.Inst.LoadFirstRunActionsTracked();
+        premiumPopupVersion = Singleton<PlayerPrefsManager>.Inst.LoadPremiumPopupVersion();
         // A matching split-test version reuses the saved group; otherwise the group is drawn again
         // and saved with the current version.
         if (premiumPopupVersion == Singleton<AppManager>.Inst.AppState.premiumPopupSplitTestVersion)

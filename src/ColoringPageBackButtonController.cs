@@ -1,5 +1,4 @@
 using System.Collections;
-using PaintCraft.Canvas.Caching;
 using PaintCraft.Controllers;
 using UnityEngine;
 using UnityEngine.UI;

@@ -11,5 +11,6 @@ public class PaletteScreenBackButtonController : Singleton<PaletteScreenBackButt
 
      public void OnButtonClick()
      {
+          Singleton<ColoringPageScreensController>.Inst.HidePalettesScreen();
      }
 }

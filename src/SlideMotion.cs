@@ -22,7 +22,7 @@ public class SlideMotion : MonoBehaviour
 
 	void Update ()
 	{
-		float cycleSpeed = 0;
+		float cycleSpeed = 1;
 		phase += cycleSpeed * Time.deltaTime / cycleTime;
 	    phase = Mathf.Repeat(phase, 1.0f);
 		float t = motionCurve.Evaluate(phase);

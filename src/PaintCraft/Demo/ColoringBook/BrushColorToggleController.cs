@@ -9,7 +9,7 @@ namespace PaintCraft.Demo.ColoringBook
 	public class BrushColorToggleController : MonoBehaviour
 	{
 		[SerializeField] private int colorNumber;
-		[SerializeField] private ColorPickerPalette parentPalette;
+		[SerializeField] private Palette parentPalette;
 		public Color Color;
 
 		[SerializeField] private Image img;

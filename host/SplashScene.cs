@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// The first scene: the managers that live through every scene load.
+/// </summary>
+public static class SplashScene
+{
+    public static void Build()
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<DontDestroyObject>();
+        // PlayerPrefsManager first: its Awake sets up the encrypted prefs that AppManager reads.
+        managers.AddComponent<PlayerPrefsManager>();
+        managers.AddComponent<AppManager>()
+            .Set("appState", Resources.Load<AppStateConfig>("AppState"))
+            .Set("currentColoringBookConfig", Resources.Load<ColoringBookConfig>("ColoringBook"));
+        managers.AddComponent<AnalyticsManager>();
+        AD ad = managers.AddComponent<AD>();
+        ad.GooglePlayAdAppId = "google-play-app";
+        ad.GooglePlayAdUnitId = "google-play-rewarded";
+        ad.GoogleInterstitialUnitId = "google-play-interstitial";
+        ad.AmazonAdAppId = "amazon-app";
+        ad.AmazonAdUnitId = "amazon-rewarded";
+        ad.AmazonInterstitialUnitId = "amazon-interstitial";
+        managers.AddComponent<IAPManager>();
+        managers.AddComponent<NotificationManager>();
+        managers.AddComponent<SceneManagerCA>();
+        managers.AddComponent<AppRunsCounter>();
+        managers.AddComponent<TmpObjects>();
+        managers.AddComponent<FullScreenWinFixer>();
+        managers.AddComponent<DisableSimulateMouseAsTouch>();
+
+        new GameObject("SceneInit").AddComponent<SceneInit>();
+
+        // The developers' switch that wipes the saved data; off, as in a release build.
+        GameObject deleteSavedData = new GameObject("PlayerSavedDataDelete");
+        deleteSavedData.SetActive(false);
+        deleteSavedData.AddComponent<PlayerSavedDataDelete>();
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using UnityEngine.Analytics;
+
+/// <summary>
+/// The one door of the app's custom events to the analytics service.
+/// </summary>
+public static class AnalyticsWrapper {
+    public static void CustomEvent(string name) {
+        CustomEvent(name, new Dictionary<string, object>());
+    }
+
+    public static void CustomEvent(string name, Dictionary<string, object> parameters) {
+        Analytics.CustomEvent(name, parameters);
+    }
+}

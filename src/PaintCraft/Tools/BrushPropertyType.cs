@@ -1,0 +1,6 @@
+namespace PaintCraft.Tools
+{
+    public enum BrushPropertyType
+    {
+    }
+}

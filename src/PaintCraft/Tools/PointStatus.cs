@@ -1,0 +1,8 @@
+namespace PaintCraft.Tools
+{
+    public enum PointStatus
+    {
+        ReadyToApply,
+        CopiedToCanvas
+    }
+}
