@@ -210,6 +210,14 @@ public static class Host
         text.AppendLine("Scene " + SceneManager.GetActiveScene().name + ", screen " + state.CurrentScreen + ", pop-up " + state.CurrentPopUp
             + (state.CurrentCategory != null ? ", category " + state.CurrentCategory.Name : string.Empty)
             + (state.IsVIPEnabled ? ", premium" : string.Empty));
+        PaintCraft.Controllers.ScreenCameraController screenCamera = UnityEngine.Object.FindObjectOfType<PaintCraft.Controllers.ScreenCameraController>();
+        if (screenCamera != null)
+        {
+            Vector3 position = screenCamera.transform.position;
+            text.AppendLine("Page " + state.CurrentPage.Name + ": view at (" + position.x.ToString("0.#", CultureInfo.InvariantCulture) + ", " + position.y.ToString("0.#", CultureInfo.InvariantCulture)
+                + "), size " + screenCamera.Camera.orthographicSize.ToString("0.#", CultureInfo.InvariantCulture) + ", brush colour " + (Color32)screenCamera.LineConfig.Color.Color
+                + (screenCamera.pageIsColored ? ", colored" : string.Empty) + (screenCamera.pageIsSaved ? ", saved" : ", not saved"));
+        }
         foreach (GameObject root in Engine.AllObjects)
         {
             Show(root.transform, 0, text);
@@ -237,6 +245,11 @@ public static class Host
         if (image != null && image.enabled && image.sprite != null)
         {
             parts.Add("picture " + image.sprite.texture.width + "x" + image.sprite.texture.height);
+        }
+        RawImage rawImage = transform.GetComponent<RawImage>();
+        if (rawImage != null && rawImage.texture != null)
+        {
+            parts.Add("picture " + rawImage.texture.width + "x" + rawImage.texture.height);
         }
         if (transform.GetComponent<Button>() != null)
         {

@@ -124,6 +124,8 @@ public static class MainMenuScene
         GameObject notActive = Ui.Obj("PremiumNotActive", screen.transform);
         Ui.Button("GetPremium", notActive.transform).AddComponent<PremiumButtonController>();
         Ui.Text("AppVersion", screen.transform, string.Empty).gameObject.AddComponent<AppVersionController>();
+        Ui.Text("RestoreHint", screen.transform, "Bought premium on another device? Restore it from the premium offer.")
+            .gameObject.AddComponent<ShowOnlyOnPlatform2>().Set("platformToShow", RuntimePlatform.IPhonePlayer);
         Ui.Button("ContactUs", screen.transform).AddComponent<SendMail>();
         Ui.Button("FollowUs", screen.transform).AddComponent<OpenAppOrURLButtonController>()
             .Set("appAndroidUrl", "instagram://user?username=example.coloringbook")

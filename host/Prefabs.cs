@@ -48,7 +48,7 @@ public static class Prefabs
                 go.AddComponent<PageSelectButtonController>()
                     .Set("regions", Ui.Image("Regions", content.transform))
                     .Set("outline", Ui.Image("Outline", content.transform))
-                    .Set("signVIP", Ui.Image("VIP", content.transform).gameObject)
+                    .Set("signVIP", Ui.Text("VIP", content.transform, "VIP").gameObject)
                     .Set("button", go.GetComponent<Button>())
                     .Set("content", content);
                 pageButton = Engine.MakePrefab(go);
@@ -95,8 +95,7 @@ public static class Prefabs
         Ui.Button("BuyWeek", panel.transform, controller, "BuyWeekSubscription");
         Ui.Button("BuyMonth", panel.transform, controller, "BuyMonthSubscription");
         Ui.Button("BuyYear", panel.transform, controller, "BuyYearSubscription");
-        GameObject restore = Ui.Button("Restore", panel.transform, controller, "RestorePurchases");
-        restore.AddComponent<ShowOnlyOnPlatform2>().Set("platformToShow", RuntimePlatform.IPhonePlayer);
+        Ui.Button("Restore", panel.transform, controller, "RestorePurchases");
         Ui.Button("ClosePremium", panel.transform, controller, "Hide");
         return Engine.MakePrefab(go);
     }
@@ -215,7 +214,7 @@ public static class Prefabs
                 }
                 component.Set("colorPickerList", swatches)
                     .Set("paletteName", Ui.Text("PaletteName", go.transform, string.Empty, true))
-                    .Set("premiumIcon", Ui.Image("PremiumIcon", go.transform).gameObject);
+                    .Set("premiumIcon", Ui.Text("PremiumIcon", go.transform, "premium").gameObject);
                 Ui.Button("Select", go.transform).AddComponent<PalettesScreenPremiumButtonController>().Set("palette", component);
                 palette = Engine.MakePrefab(go);
             }

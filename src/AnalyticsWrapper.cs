@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine.Analytics;
 
 /// <summary>
-/// The one door of the app's custom events to the analytics service.
+/// Hands the app's custom events to the analytics service.
 /// </summary>
 public static class AnalyticsWrapper {
     public static void CustomEvent(string name) {
