@@ -45,6 +45,7 @@ public static class ColoringPageScene
         // The top menus of the three screens.
         GameObject coloringTopMenu = Ui.Bar(Ui.Image("ColoringTopMenu", root, true).gameObject, true, 160);
         Ui.Button("ColoringBack", coloringTopMenu.transform).AddComponent<ColoringPageBackButtonController>();
+        Ui.Text("CategoryName", coloringTopMenu.transform, string.Empty).gameObject.AddComponent<CategoryNameController>();
         Ui.Button("Done", coloringTopMenu.transform).AddComponent<DoneButtonController>();
         GameObject resetButton = Ui.Button("Reset", coloringTopMenu.transform);
         Ui.Button("PremiumButton", coloringTopMenu.transform).AddComponent<PremiumButtonController>();

@@ -132,6 +132,10 @@ public static class MainMenuScene
             .Set("appAmazonUrl", "instagram://user?username=example.coloringbook")
             .Set("appIOSUrl", "instagram://user?username=example.coloringbook")
             .Set("webUrl", "https://www.instagram.com/example.coloringbook/");
+        Purchaser purchaser = settings.AddComponent<Purchaser>();
+        Ui.Button("PurchaserBuyNonConsumable", screen.transform, purchaser, "BuyNonConsumable");
+        Ui.Button("PurchaserBuySubscription", screen.transform, purchaser, "BuySubscription");
+        Ui.Button("PurchaserRestore", screen.transform, purchaser, "RestorePurchases");
         SettingsMenuController controller = settings.AddComponent<SettingsMenuController>()
             .Set("settingsScreen", screen)
             .Set("premiumIsActiveBlock", active)

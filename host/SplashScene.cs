@@ -27,6 +27,7 @@ public static class SplashScene
         managers.AddComponent<SceneManagerCA>();
         managers.AddComponent<AppRunsCounter>();
         managers.AddComponent<TmpObjects>();
+        managers.AddComponent<TimeUtil>();
         managers.AddComponent<FullScreenWinFixer>();
         managers.AddComponent<DisableSimulateMouseAsTouch>();
 

@@ -19,10 +19,11 @@ public abstract class HostTest : IDisposable
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
         Engine.Reset();
         TestStore.Reset();
-        // IAPManager keeps the store's controller in statics, as a program that runs once may.
+        // IAPManager and Purchaser keep the store's controller in statics, as a program that runs once may.
         foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
         {
             typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
 
