@@ -94,9 +94,8 @@ public static class ColoringPageScene
         Ui.Wire(palettesButton, screens, "ShowPalettesScreen");
 
         GameObject resetPopUp = Ui.Obj("ResetPopUp", root);
-        Image resetShade = Ui.Image("ResetShade", resetPopUp.transform, true);
-        resetShade.color = new Color(0, 0, 0, 0.6f);
-        GameObject resetPanel = Ui.Obj("ResetPanel", resetPopUp.transform);
+        Image resetShade;
+        GameObject resetPanel = Ui.PopUpPanel("Reset", resetPopUp.transform, out resetShade);
         Ui.Text("ResetQuestion", resetPanel.transform, "Start this picture again?");
         ResetPopUpController reset = resetPopUp.AddComponent<ResetPopUpController>().Set("scaleObject", resetPanel.transform).Set("background", resetShade);
         Ui.Button("CloseReset", resetPanel.transform, reset, "Hide");

@@ -213,10 +213,8 @@ public static class MainMenuScene
     private static void BuildUnlockArtboardPopUp(Transform root)
     {
         GameObject popUp = Ui.Obj("UnlockArtboardPopUp", root);
-        Image shade = Ui.Image("UnlockShade", popUp.transform, true);
-        shade.color = new Color(0, 0, 0, 0.6f);
-        GameObject panel = Ui.Obj("UnlockPanel", popUp.transform);
-        Ui.Image("UnlockPanelBack", panel.transform, true);
+        Image shade;
+        GameObject panel = Ui.PopUpPanel("Unlock", popUp.transform, out shade);
         GameObject watch = Ui.Button("UnlockWatchVideo", panel.transform);
         watch.AddComponent<ADButtonController>();
         GameObject timer = Ui.Obj("UnlockTimer", panel.transform);

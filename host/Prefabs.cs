@@ -84,13 +84,11 @@ public static class Prefabs
     private static GameObject MakePremiumPopUp(string name, string offer)
     {
         GameObject go = Ui.Obj(name, null);
-        Image shade = Ui.Image("PremiumShade", go.transform, true);
-        shade.color = new Color(0, 0, 0, 0.6f);
-        GameObject panel = Ui.Obj("PremiumPanel", go.transform);
+        Image shade;
+        GameObject panel = Ui.PopUpPanel("Premium", go.transform, out shade);
         PremiumPopUpController controller = go.AddComponent<PremiumPopUpController>()
             .Set("scaleObject", panel.transform)
             .Set("background", shade);
-        Ui.Image("PremiumPanelBack", panel.transform, true);
         Ui.Text("Offer", panel.transform, offer);
         Ui.Button("BuyWeek", panel.transform, controller, "BuyWeekSubscription");
         Ui.Button("BuyMonth", panel.transform, controller, "BuyMonthSubscription");
@@ -107,16 +105,14 @@ public static class Prefabs
             if (rateUsPopUp == null)
             {
                 GameObject go = Ui.Obj("RateUsPopUp", null);
-                Image shade = Ui.Image("RateUsShade", go.transform, true);
-                shade.color = new Color(0, 0, 0, 0.6f);
-                GameObject panel = Ui.Obj("RateUsPanel", go.transform);
+                Image shade;
+                GameObject panel = Ui.PopUpPanel("RateUs", go.transform, out shade);
                 RateUsPopUpController controller = go.AddComponent<RateUsPopUpController>()
                     .Set("scaleObject", panel.transform)
                     .Set("background", shade)
                     .Set("appAndroidUrl", "market://details?id=com.example.coloringbook")
                     .Set("appAmazonUrl", "amzn://apps/android?p=com.example.coloringbook")
                     .Set("appIOSUrl", "itms-apps://itunes.apple.com/app/id0000000000");
-                Ui.Image("RateUsPanelBack", panel.transform, true);
                 Ui.Text("Question", panel.transform, "Do you like coloring with us?");
                 Ui.Button("Rate", panel.transform, controller, "Rate");
                 Ui.Button("Later", panel.transform, controller, "Later");
@@ -134,10 +130,8 @@ public static class Prefabs
             if (dailyFreePopUp == null)
             {
                 GameObject go = Ui.Obj("DailyFreePopUp", null);
-                Image shade = Ui.Image("DailyFreeShade", go.transform, true);
-                shade.color = new Color(0, 0, 0, 0.6f);
-                GameObject panel = Ui.Obj("DailyFreePanel", go.transform);
-                Ui.Image("DailyFreePanelBack", panel.transform, true);
+                Image shade;
+                GameObject panel = Ui.PopUpPanel("DailyFree", go.transform, out shade);
                 Ui.Text("DailyFreeTitle", panel.transform, "Your free picture of the day");
                 GameObject watch = Ui.Button("DailyFreeWatchVideo", panel.transform);
                 watch.AddComponent<ADButtonController>();
@@ -163,10 +157,8 @@ public static class Prefabs
             if (palettePopUp == null)
             {
                 GameObject go = Ui.Obj("PalettePopUp", null);
-                Image shade = Ui.Image("PaletteShade", go.transform, true);
-                shade.color = new Color(0, 0, 0, 0.6f);
-                GameObject panel = Ui.Obj("PalettePanel", go.transform);
-                Ui.Image("PalettePanelBack", panel.transform, true);
+                Image shade;
+                GameObject panel = Ui.PopUpPanel("Palette", go.transform, out shade);
                 GameObject watch = Ui.Button("PaletteWatchVideo", panel.transform);
                 watch.AddComponent<ADButtonController>();
                 GameObject timer = Ui.Obj("PaletteTimer", panel.transform);
