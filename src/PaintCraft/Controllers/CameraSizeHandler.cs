@@ -52,12 +52,14 @@ namespace PaintCraft.Controllers
         }
 
         /// <summary>
-        /// The bounds follow the camera's aspect, which changes with the screen.
+        /// The zoom bounds follow the camera's aspect, which changes with the screen; the view is
+        /// kept on the page after each move.
         /// </summary>
         public void LateUpdate()
         {
             UpdateSizeBounds();
             SetCameraNewOrthoSize(camera.orthographicSize);
+            CheckBounds();
         }
 
         private void UpdateSizeBounds()
