@@ -59,9 +59,10 @@ public class PremiumPopUpController : Singleton<PremiumPopUpController> {
         Buy(IAPManager.kProductIDSubscription3, IAPManager.kProductAmazonIDSubscriptionChild3);
     }
 
+    /// <summary>
+    /// No loading screen here: a restore that finds nothing to restore would leave it up.
+    /// </summary>
     public void RestorePurchases() {
-        // IAPManager hides the loading screen when the restore fails or cannot run here.
-        Singleton<LoadingScreen>.Inst.Show();
         Singleton<IAPManager>.Inst.RestorePurchases();
     }
 

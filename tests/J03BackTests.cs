@@ -4,7 +4,7 @@ using Xunit;
 public class J03BackTests : HostTest
 {
     [Fact]
-    public void J03_Back_ReturnsToTheGalleryAndClosesTheFAQOneLevel()
+    public void J03_Back_ReturnsToTheGalleryAndClosesFAQAndTutorialOneLevel()
     {
         Host.Start();
         Run("click SEA ANIMALS", "click BackButton");
@@ -13,9 +13,9 @@ public class J03BackTests : HostTest
         Assert.Same(State.GalleryCategory, State.CurrentCategory);
         Assert.True(Visible("SEA ANIMALS") && Visible("MenuButton") && !Visible("sea_fish"));
 
-        Run("click MenuButton", "click Help", "click FAQ", "click BackButton");
+        Run("click MenuButton", "click Help", "click FAQ", "click BackButton", "click Tutorial", "click BackButton");
         Assert.Equal(AppStateConfig.AppScreen.Help, State.CurrentScreen);
         Assert.Equal("Help", Component<Text>("Title").text);
-        Assert.True(Visible("Tutorial") && !Visible("FAQText"));
+        Assert.True(Visible("Tutorial") && !Visible("FAQText") && !Visible("TutorialScroll"));
     }
 }

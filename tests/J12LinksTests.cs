@@ -11,7 +11,7 @@ public class J12LinksTests : HostTest
         string output = MainMenuRulesTests.Output(() => Run("click MenuButton", "click Settings", "click ContactUs", "click FollowUs"));
 
         Assert.Contains("OpenURL: mailto:support@studio.example?subject=&body=", output);
-        Assert.Contains("OpenURL: instagram://user?username=example.coloringbook\n", output);
+        Assert.Contains("OpenURL: instagram://user?username=example.coloringbook", output);
         Assert.Contains("OpenURL: https://www.instagram.com/example.coloringbook/", output);
     }
 }

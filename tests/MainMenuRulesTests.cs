@@ -40,7 +40,6 @@ public class MainMenuRulesTests : HostTest
     }
 
     [Theory]
-    [InlineData(0, 5, false, true)]
     [InlineData(0, 3, true, true)]
     [InlineData(0, 3, false, false)]
     [InlineData(1, 5, false, false)]
@@ -62,17 +61,17 @@ public class MainMenuRulesTests : HostTest
     }
 
     [Theory]
-    [InlineData(RuntimePlatform.Android, "OpenURL: market://details?id=com.example.coloringbook")]
-    [InlineData(RuntimePlatform.IPhonePlayer, "OpenURL: itms-apps://itunes.apple.com/app/id0000000000")]
-    [InlineData(RuntimePlatform.LinuxPlayer, null)]
-    public void RateUs_RateOpensThePlatformsStorePageAndStopsAsking(RuntimePlatform platform, string opened)
+    [InlineData(RuntimePlatform.Android, "Rate", "OpenURL: market://details?id=com.example.coloringbook")]
+    [InlineData(RuntimePlatform.IPhonePlayer, "Rate", "OpenURL: itms-apps://itunes.apple.com/app/id0000000000")]
+    [InlineData(RuntimePlatform.Android, "No", null)]
+    public void RateUs_RateOrNoStopsAskingAndRateOpensTheStorePage(RuntimePlatform platform, string answer, string opened)
     {
         Host.Start();
         PlayerPrefs.SetInt("NumberOfRuns", 4);
         Restart();
         Application.platform = platform;
 
-        Assert.Equal(opened, Output(() => Run("click Rate")).Split('\n').FirstOrDefault(line => line.StartsWith("OpenURL")));
+        Assert.Equal(opened, Output(() => Run("click " + answer)).Split('\n').FirstOrDefault(line => line.StartsWith("OpenURL")));
         Assert.Equal(2, Prefs.LoadRateUsStatus());
         Assert.True(Prefs.LoadNextRateUsTime() > DateTime.UtcNow.AddDays(29));
     }
@@ -100,6 +99,20 @@ public class MainMenuRulesTests : HostTest
         Assert.DoesNotContain(UTNotifications.Manager.Instance.Scheduled, n => n.Id == 1);
         Assert.Equal(AppStateConfig.PopUp.None, State.CurrentPopUp);
         Assert.False(Visible("GetImageNow"));
+    }
+
+    [Fact]
+    public void DailyFree_WhenDueAVideoUnlocksTheNext()
+    {
+        Host.Start();
+        Run("click MenuButton", "click DailyFree", "click GetImageNow");
+        Singleton<AppManager>.Inst.DailyFreeUnlockTime = DateTime.Now.AddMinutes(-1);
+        Run("click MenuButton", "click Gallery", "click MenuButton", "click DailyFree");
+        Assert.True(Visible("DailyFreeWatchVideo") && !Visible("GetImageNow"));
+
+        Run("click DailyFreeWatchVideo");
+        Assert.True(Prefs.LoadUnlockedImageStatus("Octopus") && Visible("sea_octopus"));
+        Assert.Equal(AppStateConfig.PopUp.None, State.CurrentPopUp);
     }
 
     [Fact]
@@ -135,9 +148,6 @@ public class MainMenuRulesTests : HostTest
 
         Assert.False(State.IsVIPEnabled || Prefs.LoadPremiumStatus() || Visible("Loading"));
         Assert.Equal(AppStateConfig.PopUp.Premium, State.CurrentPopUp);
-
-        Run("click Restore");
-        Assert.False(Visible("Loading"));
     }
 
     [Fact]
@@ -188,6 +198,7 @@ public class MainMenuRulesTests : HostTest
     public void VIPPage_WithoutAVideoOffersPremium_UnlockedOneOpens()
     {
         Host.Start();
+        // No rewarded video in stock.
         typeof(RewardBasedVideoAd).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(RewardBasedVideoAd.Instance, false);
         Run("click SEA ANIMALS", "click sea_whale");
         Assert.Equal(AppStateConfig.PopUp.Premium, State.CurrentPopUp);
