@@ -16,7 +16,13 @@ public class J26DisplayTests : HostTest
         Assert.Equal("Galerie", Component<Text>("Title").text);
         Assert.Equal(540f / 1920, Component<Camera>("SplitScreenCamera").aspect, 3);
         Assert.Equal(-80f, Component<RectTransform>("MainCanvas/Content").offsetMax.y, 2);
-        Run("click ANIMALS", "click animals_cat");
+        Run("click MenuButton", "click MyWorks");
+        Transform arrow = Host.Find("EmptyWorksArrow").transform;
+        Vector3 start = arrow.localPosition;
+        Run("wait 0.5");
+        Assert.NotEqual(start, arrow.localPosition);
+
+        Run("click EmptyWorksButton", "click ANIMALS", "click animals_cat");
         Assert.Contains(Engine.Labels, label => label.EndsWith(" fps)"));
 
         BrushContext line = new BrushContext(null, new LineConfig(), null);

@@ -12,11 +12,6 @@ namespace MaterialUI
 
         private bool open;
 
-        public bool isOpen
-        {
-            get { return open; }
-        }
-
         private void Awake()
         {
             transform.localScale = Vector3.zero;

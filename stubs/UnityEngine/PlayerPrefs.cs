@@ -84,17 +84,6 @@ namespace UnityEngine
             s.strings[key] = value;
         }
 
-        public static bool HasKey(string key)
-        {
-            Store s = Current;
-            return s.ints.ContainsKey(key) || s.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Forget(Current, key);
-        }
-
         public static void DeleteAll()
         {
             Store s = Current;

@@ -90,12 +90,6 @@ namespace UnityEngine
             floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float value;
-            return floats.TryGetValue(name, out value) ? value : 0f;
-        }
-
         public void SetColor(string name, Color value)
         {
             colors[name] = value;
@@ -184,17 +178,6 @@ namespace UnityEngine
                 position.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Rect view = pixelRect;
-            Vector3 camera = transform.position;
-            float height = 2f * m_OrthographicSize;
-            return new Vector3(
-                view.center.x + (position.x - camera.x) * (view.width / (height * aspect)),
-                view.center.y + (position.y - camera.y) * (view.height / height),
-                position.z);
-        }
-
         public void AddCommandBuffer(CameraEvent evt, CommandBuffer buffer)
         {
             commandBuffers.Add(new KeyValuePair<CameraEvent, CommandBuffer>(evt, buffer));
@@ -233,12 +216,6 @@ namespace UnityEngine
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return m_Material; }
-            set { m_Material = value; ownMaterial = false; }
         }
 
         // As in Unity, reading material first makes this renderer its own copy of the shared one.

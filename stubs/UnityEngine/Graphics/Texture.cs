@@ -86,14 +86,6 @@ namespace UnityEngine
             return pixels[y * texWidth + x];
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < texWidth && y < texHeight)
-            {
-                pixels[y * texWidth + x] = color;
-            }
-        }
-
         // Uploads to the graphics card in Unity; the pixels here are the texture already.
         public void Apply()
         {

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine, written for this project: scenes. A scene is built by the builder
 // the host registered for its name (Engine.RegisterScene); loading one destroys the objects of the
 // active scene except those kept with DontDestroyOnLoad.
-using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
@@ -17,11 +16,6 @@ namespace UnityEngine.SceneManagement
         public string name
         {
             get { return Engine.SceneName(handle); }
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return new List<GameObject>(Engine.RootsOf(handle)).ToArray();
         }
     }
 
