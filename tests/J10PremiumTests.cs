@@ -11,6 +11,8 @@ public class J10PremiumTests : HostTest
         PlayerPrefs.SetInt("PremiumPopupVersion", 1);
         PlayerPrefs.SetInt("PremiumIsSecond", 1);
         PlayerPrefs.Save();
+        // With no one drawn into the second group now, only the saved group can show its offer.
+        Resources.Load<AppStateConfig>("AppState").Set("secondPremiumPopupShowingPercent", 0);
         Host.Start();
         Run("click PremiumButton");
         Assert.Equal(AppStateConfig.PopUp.Premium, State.CurrentPopUp);
