@@ -109,5 +109,6 @@ public class AppManager : Singleton<AppManager>
 
         dailyFreePopUpFirstOpeningStatus = prefs.LoadDailyFreePopUpFirstOpeningStatus();
         coloringPageWasOpenedSinceInstall = prefs.LoadColoringPageFirstOpeningStatus();
+        DailyFreePopUpController.UpdateDailyFreeCategory();
     }
 }

@@ -78,7 +78,8 @@ public class SceneInit : MonoBehaviour {
 			Singleton<AppManager>.Inst.ColoringPageWasOpenedSinceInstall = true;
 		}
 
-		bool showDailyFreePopup = Singleton<AppManager>.Inst.AppState.CurrentScreen == AppStateConfig.AppScreen.MainMenu
+		bool showDailyFreePopup = SceneManager.GetActiveScene ().name == "MainMenu"
+		&& Singleton<AppManager>.Inst.AppState.CurrentScreen == AppStateConfig.AppScreen.MainMenu
 		&& Singleton<AppManager>.Inst.ColoringPageWasOpenedSinceInstall
 		&& !Singleton<AppManager>.Inst.DailyFreePopUpFirstOpeningStatus;
 

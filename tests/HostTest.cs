@@ -17,6 +17,7 @@ public abstract class HostTest : IDisposable
     protected HostTest()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+        Environment.SetEnvironmentVariable("DELETE_SAVED_DATA", null);
         Engine.Reset();
         TestStore.Reset();
         // IAPManager and Purchaser keep the store's controller in statics, as a program that runs once may.
@@ -38,6 +39,13 @@ public abstract class HostTest : IDisposable
         {
             Host.Execute(command);
         }
+    }
+
+    protected static void Restart()
+    {
+        PlayerPrefs.Save();
+        Engine.Reset();
+        Host.Start();
     }
 
     protected static T Component<T>(string name) where T : Component

@@ -21,5 +21,10 @@ public class J09DailyFreeTests : HostTest
         Assert.Equal(AppStateConfig.PopUp.None, State.CurrentPopUp);
         Assert.Equal("Daily Free", Component<Text>("Title").text);
         Assert.True(Visible("animals_owl"));
+
+        Restart();
+        Run("click MenuButton", "click DailyFree");
+        Assert.Equal(AppStateConfig.PopUp.None, State.CurrentPopUp);
+        Assert.True(Visible("animals_owl") && !prefs.LoadUnlockedImageStatus("Octopus"));
     }
 }

@@ -10,9 +10,7 @@ public class J11RateUsTests : HostTest
         Host.Start();
         Assert.Equal(AppStateConfig.PopUp.None, State.CurrentPopUp);
         PlayerPrefs.SetInt("NumberOfRuns", 3);
-        PlayerPrefs.Save();
-        Engine.Reset();
-        Host.Start();
+        Restart();
         Assert.Equal(AppStateConfig.PopUp.RateUs, State.CurrentPopUp);
 
         Run("click Later");

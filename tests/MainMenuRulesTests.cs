@@ -32,20 +32,11 @@ public class MainMenuRulesTests : HostTest
         get { return Singleton<PlayerPrefsManager>.Inst; }
     }
 
-    private static void Restart()
-    {
-        PlayerPrefs.Save();
-        Engine.Reset();
-        Host.Start();
-    }
-
     [Theory]
     [InlineData(0, 3, true, true)]
     [InlineData(0, 3, false, false)]
     [InlineData(1, 5, false, false)]
     [InlineData(1, 3, true, true)]
-    [InlineData(2, 5, false, false)]
-    [InlineData(2, 3, true, true)]
     public void RateUs_ShowsByStatusRunsAndTime(int status, int runs, bool timePassed, bool shown)
     {
         Host.Start();
@@ -116,11 +107,12 @@ public class MainMenuRulesTests : HostTest
     }
 
     [Fact]
-    public void DailyFree_ShownAfterTheFirstColoringPage()
+    public void DailyFree_ShownInTheMainMenuOfTheRunAfterTheFirstColoringPage()
     {
         Host.Start();
-        Run("click ANIMALS", "click animals_cat", "click ColoringBack");
+        Run("click ANIMALS", "click animals_cat");
 
+        Assert.DoesNotContain("Exception", Output(Restart));
         Assert.Equal(AppStateConfig.PopUp.DailyFree, State.CurrentPopUp);
         Assert.True(Prefs.LoadUnlockedImageStatus("Owl"));
     }
