@@ -201,7 +201,9 @@ public static class Prefabs
                         .Set("colorNumber", i)
                         .Set("parentPalette", component)
                         .Set("img", image);
-                    swatch.AddComponent<OutlinePaletteController>().Set("img", image);
+                    GameObject outline = Ui.Obj("Outline", swatch.transform);
+                    outline.AddComponent<Image>();
+                    outline.AddComponent<OutlinePaletteController>().Set("img", image);
                     swatches.Add(swatch);
                 }
                 component.Set("colorPickerList", swatches)

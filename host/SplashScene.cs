@@ -7,6 +7,12 @@ public static class SplashScene
 {
     public static void Build()
     {
+        // The developers' switch that wipes the saved data: off, as in a release build, unless
+        // DELETE_SAVED_DATA=1. Made first, so it wakes before the managers read the prefs.
+        GameObject deleteSavedData = new GameObject("PlayerSavedDataDelete");
+        deleteSavedData.SetActive(System.Environment.GetEnvironmentVariable("DELETE_SAVED_DATA") == "1");
+        deleteSavedData.AddComponent<PlayerSavedDataDelete>();
+
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<DontDestroyObject>();
         // PlayerPrefsManager first: its Awake sets up the encrypted prefs that AppManager reads.
@@ -32,10 +38,5 @@ public static class SplashScene
         managers.AddComponent<DisableSimulateMouseAsTouch>();
 
         new GameObject("SceneInit").AddComponent<SceneInit>();
-
-        // The developers' switch that wipes the saved data; off, as in a release build.
-        GameObject deleteSavedData = new GameObject("PlayerSavedDataDelete");
-        deleteSavedData.SetActive(false);
-        deleteSavedData.AddComponent<PlayerSavedDataDelete>();
     }
 }

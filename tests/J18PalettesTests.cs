@@ -12,8 +12,8 @@ public class J18PalettesTests : HostTest
 
         Assert.Equal(AppStateConfig.AppScreen.Palettes, State.CurrentScreen);
         Assert.True(Visible("Ocean/PremiumIcon") && !Visible("Basic/PremiumIcon"));
-        Assert.False(Component<Image>("Basic/Swatch4").enabled);
-        Assert.True(Component<Image>("Basic/Swatch3").enabled);
+        Assert.True(Component<Image>("Basic/Swatch4").enabled && !Component<Image>("Basic/Swatch4/Outline").enabled);
+        Assert.True(Component<Image>("Basic/Swatch3/Outline").enabled);
 
         Run("toggle Pastel/Swatch1", "click Ocean/Select");
         Assert.Equal(AppStateConfig.PopUp.UnlockPalette, State.CurrentPopUp);

@@ -16,8 +16,7 @@ public class J24SavedDataTests : HostTest
         save.PaletteList.Add(new PalettesSave.PaletteSave("Ocean"));
         Save.SaveData(save, "test.save");
 
-        Engine.Reset();
-        Host.Start();
+        Restart();
         prefs = Singleton<PlayerPrefsManager>.Inst;
         Assert.True(prefs.LoadUnlockedImageStatus("Dog"));
         Assert.Equal(time, Singleton<AppManager>.Inst.UnlockTime);
@@ -27,7 +26,10 @@ public class J24SavedDataTests : HostTest
         Assert.Equal("Ocean", loaded.PaletteList[0].PaletteName);
         Assert.InRange(TimeUtil.GetCurrentTimeInSec(), (long)(DateTime.UtcNow - new DateTime(2016, 1, 9)).TotalSeconds - 2, (long)(DateTime.UtcNow - new DateTime(2016, 1, 9)).TotalSeconds);
 
-        new GameObject("Delete").AddComponent<PlayerSavedDataDelete>();
-        Assert.Equal(0, prefs.LoadNumberOfRuns());
+        Environment.SetEnvironmentVariable("DELETE_SAVED_DATA", "1");
+        Restart();
+        prefs = Singleton<PlayerPrefsManager>.Inst;
+        Assert.Equal(1, prefs.LoadNumberOfRuns());
+        Assert.False(prefs.LoadUnlockedImageStatus("Dog"));
     }
 }
