@@ -261,7 +261,6 @@ namespace UnityEngine
             Input.Reset();
             Application.Reset();
             Screen.Reset();
-            Random.Reset();
             Resources.Reset();
             PlayerPrefs.Reset();
             EventSystems.EventSystem.Reset();

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, written for this project: Mathf, Random (seeded the same way on
-// each start, so runs repeat) and AnimationCurve with Keyframe.
+// Stand-in for the Unity engine, written for this project: Mathf, Random (seeded from the clock on
+// each start, as the engine does) and AnimationCurve with Keyframe.
 using System;
 using System.Collections.Generic;
 
@@ -45,14 +45,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random generator = new System.Random(Seed);
-
-        private const int Seed = 12345;
-
-        internal static void Reset()
-        {
-            generator = new System.Random(Seed);
-        }
+        private static System.Random generator = new System.Random();
 
         // min included, max excluded; min when the range is empty.
         public static int Range(int min, int max)

@@ -34,7 +34,7 @@ namespace PaintCraft.Canvas.Configs
         private bool isDailyFree;
 
         /// <summary>
-        /// Pixels with a lower alpha than this count as paint area.
+        /// Handed to TextureUtil.CreatePaintRegions with the outline; it only stores the value.
         /// </summary>
         [SerializeField]
         private int regionMaxAlpha = 240;
