@@ -97,8 +97,9 @@ public class MainMenuRulesTests : HostTest
     {
         Host.Start();
         Run("click MenuButton", "click DailyFree", "click GetImageNow");
-        Singleton<AppManager>.Inst.DailyFreeUnlockTime = DateTime.Now.AddMinutes(-1);
-        Run("click MenuButton", "click Gallery", "click MenuButton", "click DailyFree");
+        Prefs.SaveTime("UnlockDailyFree", DateTime.Now.AddMinutes(-1));
+        Restart();
+        Run("click MenuButton", "click DailyFree");
         Assert.True(Visible("DailyFreeWatchVideo") && !Visible("GetImageNow"));
 
         Run("click DailyFreeWatchVideo");
