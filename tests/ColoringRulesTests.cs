@@ -79,7 +79,8 @@ public class ColoringRulesTests : HostTest
         Input.SetTouches();
         Input.SetMouse(new Vector2(540, 960), false);
         Engine.RunSeconds(1);
-        Assert.Equal(size / 4, Camera.Camera.orthographicSize, 2);
+        // Spread by 10 px, the fingers take 10 pixels' worth of zoom off the size.
+        Assert.Equal(size - 10 * Camera.orthoZoomSpeed, Camera.Camera.orthographicSize, 2);
         Assert.Empty(History);
     }
 

@@ -32,5 +32,6 @@ public class J15FillTests : HostTest
         // Zoomed in, the right area reaches above the screen, where a tap is outside the view.
         Run("scroll 2", "tap 800 2000");
         Assert.Equal(Color.white, canvas.PaintTexture.GetPixel(143, 189));
+        Assert.Single(canvas.UndoManager.History);
     }
 }

@@ -27,9 +27,9 @@ public class J26DisplayTests : HostTest
 
         BrushContext line = new BrushContext(null, new LineConfig(), null);
         line.AddPoint(Vector2.zero, Vector2.zero);
-        line.AddPoint(new Vector2(1, 0), Vector2.zero);
+        line.AddPoint(new Vector2(1, 1), Vector2.zero);
         line.AddPoint(new Vector2(2, 1), Vector2.zero);
         ScriptableObject.CreateInstance<AlignAlongPath>().Apply(line);
-        Assert.Equal(new[] { 0f, 45f, 45f }, line.Points.Select(p => (float)System.Math.Round(p.Rotation, 3)));
+        Assert.Equal(new[] { 45f, 0f, 0f }, line.Points.Select(p => (float)System.Math.Round(p.Rotation, 3)));
     }
 }

@@ -155,9 +155,9 @@ namespace EvdaTro.SVGImporter
             int y = 0;
 
             // Each ring lineNum only holds pixels at distance lineNum or more, so the search stops
-            // once the next ring can't beat the best distance found. With a best of 3.0 the loop
-            // still runs lineNum 1 to 1, then stops at 2.
-            for (int lineNum = 1; lineNum + 1 < currDistToClosestDiffColor; lineNum++)
+            // once a ring can't beat the best distance found. With a best of 4.24 from ring 3, ring
+            // 4 still runs, since its (4, 0) lies at 4.
+            for (int lineNum = 1; lineNum < currDistToClosestDiffColor; lineNum++)
             {
                 // Each ring starts at its corner (-lineNum, -lineNum) and walks four sides of
                 // 2*lineNum steps, ending back at the start.
@@ -319,9 +319,9 @@ namespace EvdaTro.SVGImporter
             {
                 try
                 {
-                    // Neighbours outside the array throw and are skipped, so at the image edge
-                    // only the other side is tested.
-                    if (input[i + 1, j].a == 0)
+                    // The right neighbour is read only inside the array, and a left one outside
+                    // it throws and is skipped, so at the image edge only the other side is tested.
+                    if (i + 1 < input.GetLength(0) && input[i + 1, j].a == 0)
                     {
                         result = true;
                         break;

@@ -105,6 +105,7 @@ namespace PaintCraft.Controllers
             Destroy(blit);
             Destroy(blit2);
             Destroy(blit3);
+            Destroy(mat);
         }
 	}
 }

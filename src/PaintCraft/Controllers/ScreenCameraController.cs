@@ -231,9 +231,9 @@ namespace PaintCraft.Controllers
 
                 var deltaMagDifference = prevTouchDeltaMag - touchDeltaMag;
 
-                // Fingers moving closer give a factor above 1, so the ortho size grows and the
-                // view zooms out. Spreading them zooms in.
-                CameraSize.SetCameraNewOrthoSize (Camera.orthographicSize * (1f + deltaMagDifference * orthoZoomSpeed));
+                // Fingers moving closer give a positive difference, so the ortho size grows by
+                // orthoZoomSpeed a pixel and the view zooms out. Spreading them zooms in.
+                CameraSize.SetCameraNewOrthoSize (Camera.orthographicSize + deltaMagDifference * orthoZoomSpeed);
                 
                 if (!zoomStarted)
                 {
@@ -336,10 +336,14 @@ namespace PaintCraft.Controllers
         private void FinishColoring ()
         {
             // A fill is a one-point bucket line begun and ended at the tap. If BeginLine rejects
-            // the point (over UI or outside the view), EndLine finds no context and paints
-            // nothing.
+            // the point (over UI or outside the view), nothing is painted or recorded.
             LineConfig.Brush = BucketTool;
             BeginLine (LineConfig, 0, touch.position, true);
+            if (!ContextByLineId.ContainsKey (0))
+            {
+                coloringState = ColoringState.IdleState;
+                return;
+            }
             EndLine (0, touch.position);
             
             pageIsColored = true;

@@ -37,7 +37,7 @@ namespace PaintCraft.Tools
             Point point = new Point();
             point.Position = worldPosition;
             point.ScreenPosition = screenPosition;
-            point.IsBasePoint = Points.Count == 0;
+            point.IsBasePoint = true;
             Points.AddLast(point);
         }
 

@@ -8,7 +8,7 @@ namespace PaintCraft.Tools
         public Vector2 ScreenPosition;
         public float Rotation;
         /// <summary>
-        /// The point where the line began.
+        /// A point that the input gave, through which the line's path runs.
         /// </summary>
         public bool IsBasePoint;
         public PointStatus Status = PointStatus.ReadyToApply;

@@ -19,8 +19,8 @@ namespace PaintCraft.Tools.Filters
             // points keep their rotation.
             for(;it != null && it.Value.Status != PointStatus.CopiedToCanvas;it = it.Previous)
 			{
-				// Only non-base points are rotated, each toward the next later one.
-				if(!it.Value.IsBasePoint)
+				// Only base points are rotated, each toward the next later one.
+				if(it.Value.IsBasePoint)
 				{
 					if(lastBasePoint!=null)
 					{
