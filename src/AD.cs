@@ -31,6 +31,7 @@ public class AD : Singleton<AD> {
     private bool adIsRequested;
     private AdRequest request;
     private bool reward;
+    private bool videoFailedToLoad;
 
     public string AmazonAdAppId {
         get {
@@ -146,6 +147,11 @@ public class AD : Singleton<AD> {
     }
 
     private void Update() {
+        // After a failed load, retry once after requestTimeOutInSec, instead of retrying at once.
+        if (videoFailedToLoad) {
+            videoFailedToLoad = false;
+            Invoke("RequestRewardBasedVideo", requestTimeOutInSec);
+        }
         // The reward handler only sets a flag; the reward is applied here on the main thread,
         // where Unity objects may be touched.
         if (reward) {
@@ -244,8 +250,8 @@ public class AD : Singleton<AD> {
     public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
         Debug.Log("HandleOnAdFailedToLoad: " + args.Message);
         adIsRequested = true;
-        // After a failed load, retry once after requestTimeOutInSec, instead of retrying at once.
-        Invoke("RequestRewardBasedVideo", requestTimeOutInSec);
+        // The retry is scheduled in Update, on the main thread.
+        videoFailedToLoad = true;
     }
 
     public void HandleOnAdOpening(object sender, EventArgs args) {

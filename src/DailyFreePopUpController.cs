@@ -41,8 +41,6 @@ public class DailyFreePopUpController : Singleton<DailyFreePopUpController>
 
     IEnumerator DoShow(bool noAD = false)
     {
-        Singleton<AnalyticsManager>.Inst.SendFirstRunInteraction("daily_free_popup_opened", string.Empty);
-
         if (Singleton<AppManager>.Inst.AppState.CurrentPopUp != AppStateConfig.PopUp.None)
         {
             yield break;
@@ -79,6 +77,7 @@ public class DailyFreePopUpController : Singleton<DailyFreePopUpController>
             yield break;
         }
 
+        Singleton<AnalyticsManager>.Inst.SendFirstRunInteraction("daily_free_popup_opened", string.Empty);
         Singleton<LoadingScreen>.Inst.Show();
         yield return null;
 

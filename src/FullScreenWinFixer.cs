@@ -8,8 +8,8 @@ public class FullScreenWinFixer : MonoBehaviour {
 		{
 			if(Screen.width != Screen.currentResolution.width || Screen.height != Screen.currentResolution.height)
 			{
-				// Reapplies the current size with full screen on, every frame the sizes differ.
-				Screen.SetResolution(Screen.width, Screen.height, true);
+				// Sets the window to the display's resolution, with full screen on.
+				Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, true);
 			}
 		}
 	}

@@ -97,6 +97,14 @@ public class PageSelectButtonController : MonoBehaviour
 
         outline.GetComponent<Image> ().enabled = true;
 
+        // A reused button drops the earlier page's coloring and frees its texture.
+        if (tex != null)
+        {
+            Destroy (regions.sprite);
+            regions.sprite = null;
+            Destroy (tex);
+        }
+
         // A saved coloring overlays the outline; when no icon texture is available it falls back
         // to 256 by 256, and LoadImage resizes to the file anyway.
         if (File.Exists (pageToSelect.IconSavePath) && pageToSelect.Name != null)
