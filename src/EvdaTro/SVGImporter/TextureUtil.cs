@@ -13,12 +13,12 @@ namespace EvdaTro.SVGImporter
         private static byte[] randomR = GetShuffledByteArray();
         private static byte[] randomG = GetShuffledByteArray();
         private static byte[] randomB = GetShuffledByteArray();
-        private static byte dV = 10;
-        private static byte dRV = 31;
-        private static byte mV = 250;
-        private static byte cR;
-        private static byte cG;
-        private static byte cB;
+        private static byte baseChannelValue = 10;
+        private static byte baseRedValue = 31;
+        private static byte maxChannelValue = 250;
+        private static byte currentR;
+        private static byte currentG;
+        private static byte currentB;
         private static int colorId = 0;
         static Color32 black = new Color32(0, 0, 0, 255);
         private static int _regionMaxAlpha = 240;
@@ -44,27 +44,26 @@ namespace EvdaTro.SVGImporter
         private static void ResetColorCache()
         {
             colorId = 0;
-            cR = dRV;
-            cG = dV;
-            cB = dV;
+            currentR = baseRedValue;
+            currentG = baseChannelValue;
+            currentB = baseChannelValue;
         }
 
         private static byte[] GetShuffledByteArray()
         {
-            byte[] numArray = new byte[256];
+            byte[] shuffled = new byte[256];
             for (int index = 0; index < 256; ++index)
-                numArray[index] = (byte) index;
-            int num;
+                shuffled[index] = (byte) index;
             for (int index = 0; index < 256; ++index)
             {
                 // Each position swaps with a random index in 0..255.
-                byte a = (byte) UnityEngine.Random.Range(0, numArray.Length);
-                num = (int) numArray[(int) a];
-                numArray[(int) a] = numArray[index];
-                numArray[index] = (byte) num;
+                int swapIndex = UnityEngine.Random.Range(0, shuffled.Length);
+                byte swapped = shuffled[swapIndex];
+                shuffled[swapIndex] = shuffled[index];
+                shuffled[index] = swapped;
             }
 
-            return numArray;
+            return shuffled;
         }
 
         /// <summary>
@@ -76,13 +75,13 @@ namespace EvdaTro.SVGImporter
         {
             colorId++;
             Color32 c = new Color32();
-            if (cB > mV)
+            if (currentB > maxChannelValue)
             {
-                cB = dV;
-                if (cG > mV)
+                currentB = baseChannelValue;
+                if (currentG > maxChannelValue)
                 {
-                    cG = dV;
-                    if (cR > mV)
+                    currentG = baseChannelValue;
+                    if (currentR > maxChannelValue)
                     {
                         // Here red is not advanced, so the call returns the current red with green
                         // and blue at 10.
@@ -90,22 +89,22 @@ namespace EvdaTro.SVGImporter
                     }
                     else
                     {
-                        cR++;
+                        currentR++;
                     }
                 }
                 else
                 {
-                    cG++;
+                    currentG++;
                 }
             }
             else
             {
-                cB++;
+                currentB++;
             }
 
-            c.r = cR;
-            c.g = cG;
-            c.b = cB;
+            c.r = currentR;
+            c.g = currentG;
+            c.b = currentB;
             c.a = 255;
 
             return c;
@@ -129,7 +128,7 @@ namespace EvdaTro.SVGImporter
             // only test the cells that exist.
             try
             {
-                distToPixel = (float) Mathf.Sqrt((x - inputX) * (x - inputX) + (y - inputY) * (y - inputY));
+                distToPixel = Mathf.Sqrt((x - inputX) * (x - inputX) + (y - inputY) * (y - inputY));
                 // Only pixels with a non-black colour count as candidates. If none is found, the
                 // caller gets opaque black.
                 if (input[x, y].r != 0 || input[x, y].g != 0 || input[x, y].b != 0)
@@ -149,7 +148,7 @@ namespace EvdaTro.SVGImporter
 
         private static Color32 GetNearestDifferentColor(int inputX, int inputY, ref Color32[,] input)
         {
-            Color32 result = new Color32(0, 0, 0, 255);
+            Color32 result = black;
             float currDistToClosestDiffColor = float.MaxValue;
             int x = 0;
             int y = 0;
