@@ -14,7 +14,7 @@ namespace PaintCraft.Tools.Filters
 			LinkedListNode<Point> it = brushLineContext.Points.Last;
             Vector2 pointToPointDelta;
             float lineAngle;
-            bool firstBasePointProcessed = true;
+            bool firstAnglePending = true;
             // Walks from newest to oldest and stops at the first point copied to canvas, so drawn
             // points keep their rotation.
             for(;it != null && it.Value.Status != PointStatus.CopiedToCanvas;it = it.Previous)
@@ -30,10 +30,10 @@ namespace PaintCraft.Tools.Filters
 						it.Value.Rotation = lineAngle;
                         // The newest point takes the first angle found; a lone point stays
                         // unrotated.
-                        if(firstBasePointProcessed)
+                        if(firstAnglePending)
 						{
 							lastBasePoint.Value.Rotation = lineAngle;
-							firstBasePointProcessed = false;
+							firstAnglePending = false;
 						}
 					}
 					lastBasePoint = it;
