@@ -55,7 +55,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager> {
 	/// Only a stored 1 reads as true; a missing key or any other value reads as false.
 	/// </summary>
 	public bool LoadFirstRunActionsTracked () {
-		return PlayerPrefs.GetInt ("FirstAction", 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt ("FirstAction", 0) == 1;
 	}
 
 	public void SaveFirstRunActionsTracked (bool made) {
@@ -64,7 +64,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager> {
 	}
 
 	public bool LoadPremiumIsSecond () {
-		return PlayerPrefs.GetInt ("PremiumIsSecond", 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt ("PremiumIsSecond", 0) == 1;
 	}
 
 	public void SavePremiumIsSecond (bool made) {
@@ -82,7 +82,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager> {
 	}
 
 	public bool LoadBasicNotificationsSetup () {
-		return PlayerPrefs.GetInt ("BasicNotificationsSetup", 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt ("BasicNotificationsSetup", 0) == 1;
 	}
 
 	public void SaveBasicNotificationsSetup (bool made) {
@@ -91,7 +91,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager> {
 	}
 
 	public bool LoadColoringPageFirstOpeningStatus () {
-		return PlayerPrefs.GetInt ("ColoringPageFirstOpeningStatus", 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt ("ColoringPageFirstOpeningStatus", 0) == 1;
 	}
 
 	public void SaveColoringPageWasOpened () {
@@ -100,7 +100,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager> {
 	}
 
 	public bool LoadDailyFreePopUpFirstOpeningStatus () {
-		return PlayerPrefs.GetInt ("DailyFreePopUpFirstOpeningStatus", 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt ("DailyFreePopUpFirstOpeningStatus", 0) == 1;
 	}
 
 	public void SaveDailyFreePopUpFirstOpeningStatus () {
@@ -162,9 +162,8 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager> {
 	/// If no time was saved for this action, this returns 2016-01-01 01:01:01.
 	/// </summary>
 	public DateTime LoadTime (string action) {
-		var time = new DateTime (PlayerPrefs.GetInt (action + "Y", 2016), PlayerPrefs.GetInt (action + "MM", 1), PlayerPrefs.GetInt (action + "D", 1),
+		return new DateTime (PlayerPrefs.GetInt (action + "Y", 2016), PlayerPrefs.GetInt (action + "MM", 1), PlayerPrefs.GetInt (action + "D", 1),
 													PlayerPrefs.GetInt (action + "H", 1), PlayerPrefs.GetInt (action + "M", 1), PlayerPrefs.GetInt (action + "S", 1));
-		return time;
 	}
 
 	public void SaveNextRateUsTime (DateTime time) {
@@ -181,8 +180,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager> {
 	/// Uses the same layout and defaults as LoadTime, but the values are encrypted.
 	/// </summary>
 	public DateTime LoadNextRateUsTime () {
-		var time = new DateTime (ZPlayerPrefs.GetInt ("NextRateUsTimeY", 2016, true), ZPlayerPrefs.GetInt ("NextRateUsTimeMM", 1, true), ZPlayerPrefs.GetInt ("NextRateUsTimeD", 1, true),
+		return new DateTime (ZPlayerPrefs.GetInt ("NextRateUsTimeY", 2016, true), ZPlayerPrefs.GetInt ("NextRateUsTimeMM", 1, true), ZPlayerPrefs.GetInt ("NextRateUsTimeD", 1, true),
 				                                                 ZPlayerPrefs.GetInt ("NextRateUsTimeH", 1, true), ZPlayerPrefs.GetInt ("NextRateUsTimeM", 1, true), ZPlayerPrefs.GetInt ("NextRateUsTimeS", 1, true));
-		return time;
 	}
 }

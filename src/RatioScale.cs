@@ -19,7 +19,7 @@ public class RatioScale : MonoBehaviour {
 	void UpdateScale(){
 		if (parent == null) {
 			// Falls back to the enclosing canvas rect when no parent is assigned.
-			parent = (RectTransform)GetComponentInParent<Canvas> ().GetComponent<RectTransform> ();
+			parent = GetComponentInParent<Canvas> ().GetComponent<RectTransform> ();
 		}
 		if (parent.rect.height != 0) {
 			if (parent.rect.width / parent.rect.height != 0) {

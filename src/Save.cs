@@ -39,7 +39,7 @@ public static class Save
 
                 Debug.Log(saveName + " Loaded!");
 
-                return (T)System.Convert.ChangeType(save, typeof(T));
+                return save;
             }
             catch
             {

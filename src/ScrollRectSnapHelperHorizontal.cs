@@ -50,7 +50,7 @@ public class ScrollRectSnapHelperHorizontal : MonoBehaviour, IEndDragHandler, IB
     private void Update() {
         // Page step in normalized position; with 3 screens it is 0.5 (pages at 0, 0.5, 1).
         // NumberOfScreens must be at least 2 or this divides by zero.
-        screenStep = 1f / ((float)NumberOfScreens - 1);
+        screenStep = 1f / (NumberOfScreens - 1);
         if (canAnimate) {
             scrollRect.horizontalNormalizedPosition =
                     Mathf.Lerp(scrollRect.horizontalNormalizedPosition, desiredScreenPos, Time.deltaTime * ThrowSpeed);

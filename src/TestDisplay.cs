@@ -13,7 +13,6 @@ public class TestDisplay : Singleton<TestDisplay> {
 		style.alignment = TextAnchor.UpperLeft;
 		style.fontSize = h * 2 / 100;
 		style.normal.textColor = new Color (0.0f, 0.0f, 0.5f, 1.0f);
-		string text = data;
-		GUI.Label(rect, text, style);
+		GUI.Label(rect, data, style);
 	}
 }

@@ -12,7 +12,6 @@ public class TimeUtil : MonoBehaviour {
 		zeroDate = new DateTime (2016, 1, 9);
 		now = DateTime.UtcNow;
 		nowTimeSpan = now - zeroDate;
-		long time = (long) nowTimeSpan.TotalSeconds;
-		return time;
+		return (long) nowTimeSpan.TotalSeconds;
 	}
 }

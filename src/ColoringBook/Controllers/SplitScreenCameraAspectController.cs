@@ -14,7 +14,7 @@ namespace ColoringBook.Controllers
 		void Update()
 		{
 			// Half the screen width over its height: 1920x1080 gives 960/1080 ≈ 0.89.
-			cam.aspect = ((float)Screen.width*0.5f) / (float)Screen.height;
+			cam.aspect = Screen.width*0.5f / Screen.height;
 		}
 	}
 }
