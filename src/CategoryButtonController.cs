@@ -77,7 +77,7 @@ public class CategoryButtonController : MonoBehaviour
             categoryToSelect.CategoryPage.IconTexture, 
             new Rect (0, 0, categoryToSelect.CategoryPage.IconTexture.width, categoryToSelect.CategoryPage.IconTexture.height), 
             new Vector2 (0.5f, 0.5f), 200);
-        nameFrame.GetComponent<Image> ().color = categoryToSelect.Color;
+        nameFrame.color = categoryToSelect.Color;
         frameImage.color = categoryToSelect.Color;
         text.color = categoryToSelect.Color;
         text.text = categoryToSelect.Name;

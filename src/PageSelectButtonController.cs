@@ -90,12 +90,12 @@ public class PageSelectButtonController : MonoBehaviour
     {
         gameObject.name = pageToSelect.UniqueId;
         UpdateVipSign();        
-        outline.GetComponent<Image> ().sprite = Sprite.Create (
+        outline.sprite = Sprite.Create (
             pageToSelect.IconTexture, 
             new Rect (0, 0, pageToSelect.IconTexture.width, pageToSelect.IconTexture.height), 
             new Vector2 (0.5f, 0.5f), 200);
 
-        outline.GetComponent<Image> ().enabled = true;
+        outline.enabled = true;
 
         // A reused button drops the earlier page's coloring and frees its texture.
         if (tex != null)

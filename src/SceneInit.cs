@@ -16,10 +16,10 @@ public class SceneInit : MonoBehaviour {
 
 	private void UpdateAppState () {
 		switch (SceneManager.GetActiveScene ().name) {
-			case "Splash":
+			case SceneManagerCA.splashSceneName:
 				Singleton<AppManager>.Inst.AppState.CurrentCategory = null;
 				break;
-			case "MainMenu":
+			case SceneManagerCA.mainMenuSceneName:
 				// This check must stay before CurrentScreen is overwritten below. The interstitial
 				// then shows only when returning from Coloring.
 				if (Singleton<AppManager>.Inst.AppState.CurrentScreen == AppStateConfig.AppScreen.Coloring && !Singleton<AppManager>.Inst.AppState.IsVIPEnabled) {
@@ -35,7 +35,7 @@ public class SceneInit : MonoBehaviour {
 					Singleton<MyWorksButtonController>.Inst.Execute ();
 				}
 				break;
-			case "ColoringPage":
+			case SceneManagerCA.coloringSceneName:
 				Singleton<AppManager>.Inst.AppState.CurrentScreen = AppStateConfig.AppScreen.Coloring;
 				if (!Singleton<AppManager>.Inst.AppState.IsVIPEnabled) {
 					// The ad is preloaded here so it can be shown on the way back to MainMenu.
@@ -48,7 +48,7 @@ public class SceneInit : MonoBehaviour {
 	}
 
 	void Start () {
-		if (SceneManager.GetActiveScene ().name == "MainMenu") {
+		if (SceneManager.GetActiveScene ().name == SceneManagerCA.mainMenuSceneName) {
 			if (Singleton<AppManager>.Inst.AppState.CurrentCategory == Singleton<AppManager>.Inst.AppState.NewImagesCategory) {
 				// Invoke resolves the method by name at runtime, so renaming it breaks this
 				// without a compile error.
@@ -78,7 +78,7 @@ public class SceneInit : MonoBehaviour {
 			Singleton<AppManager>.Inst.ColoringPageWasOpenedSinceInstall = true;
 		}
 
-		bool showDailyFreePopup = SceneManager.GetActiveScene ().name == "MainMenu"
+		bool showDailyFreePopup = SceneManager.GetActiveScene ().name == SceneManagerCA.mainMenuSceneName
 		&& Singleton<AppManager>.Inst.AppState.CurrentScreen == AppStateConfig.AppScreen.MainMenu
 		&& Singleton<AppManager>.Inst.ColoringPageWasOpenedSinceInstall
 		&& !Singleton<AppManager>.Inst.DailyFreePopUpFirstOpeningStatus;
